@@ -14,7 +14,6 @@ using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Security.Cryptography;
-using WinSparkle;
 using io = System.IO;
 using System.Web;
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Xml;
@@ -14,6 +15,12 @@ namespace Launcherv1.Classes
     /// </summary>
     public static class AppCast
     {
+        /// <summary>
+        /// The feeds' address before appcast_&lt;name&gt;.xml, read once from the AppCastAddress
+        /// setting in App.config.
+        /// </summary>
+        public static string AppCastAddress = ConfigurationManager.AppSettings["AppCastAddress"];
+
         /// <summary>
         /// Returns the sparkle:version of the first enclosure, or null. A null name throws in both
         /// the cleanup and the download step; each is logged, and the read then looks for a file
@@ -46,7 +53,7 @@ namespace Launcherv1.Classes
                 {
                     Console.WriteLine(Path.GetTempPath() + softwarenamefilename + ".xml");
                     wc.Headers.Add("User-Agent", "Mozilla/4.0 (compatible; MSIE 8.0)");
-                    wc.DownloadFileAsync(new Uri("https://jalnorel.com/data/xml/appcast/appcast_" + softwarename.ToLower() + ".xml"), Path.GetTempPath() + softwarenamefilename + ".xml");
+                    wc.DownloadFileAsync(new Uri(AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml"), Path.GetTempPath() + softwarenamefilename + ".xml");
                     wc.DownloadFileCompleted += Wc_DownloadFileCompleted;
                     wc.DownloadProgressChanged += Wc_DownloadProgressChanged;
                     // Spins on the calling thread until the download ends, whether it succeeded or
@@ -126,7 +133,7 @@ namespace Launcherv1.Classes
             {
                 try
                 {
-                    wc.DownloadFile("https://jalnorel.com/data/xml/appcast/appcast_" + softwarename.ToLower() + ".xml", Path.GetTempPath() + "\\" + softwarenamefilename + ".xml");
+                    wc.DownloadFile(AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml", Path.GetTempPath() + "\\" + softwarenamefilename + ".xml");
                 }
                 catch
                 {
@@ -163,14 +170,14 @@ namespace Launcherv1.Classes
         public static void RunUpdater(string softwarename)
         {
             var updater = new WinSparkle();
-            updater.SetAppCastUrl("https://jalnorel.com/data/xml/appcast/appcast_" + softwarename.ToLower() + ".xml");
+            updater.SetAppCastUrl(AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml");
             updater.CheckUpdateWithoutUi();
             updater.Init();
         }
 
         private static string ReadAppCastVersionDirectly(string softwarename)
         {
-            XmlTextReader reader = new XmlTextReader("https://jalnorel.com/data/xml/appcast/appcast_" + softwarename.ToLower() + ".xml");
+            XmlTextReader reader = new XmlTextReader(AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml");
             reader.DtdProcessing = DtdProcessing.Ignore;
             while (reader.Read())
             {

@@ -1057,7 +1057,7 @@ namespace Launcherv1.Classes
                 }
                 else
                 {
-                    System.Windows.Forms.MessageBox.Show(TargetSoftware.SoftwareName + " is not installed.");
+                    System.Windows.Forms.MessageBox.Show(targeSoftware.SoftwareName + " is not installed.");
                 }
 
                
