@@ -24,25 +24,18 @@ namespace Launcherv1.Tests
         }
 
         [Fact]
-        public void AnOlderLocalVersionNeedsTheFeedsUpdate()
+        public void OnlyAnOlderLocalVersionNeedsTheFeedsUpdate()
         {
-            var centurion = new Software { SoftwareName = "Centurion", LocalVersion = "5.2" };
+            var older = new Software { SoftwareName = "Centurion", LocalVersion = "5.2" };
+            var same = new Software { SoftwareName = "Centurion", LocalVersion = "5.2.1" };
 
-            SoftwareUpdate.CheckUpdateViaAppcast(centurion);
+            SoftwareUpdate.CheckUpdateViaAppcast(older);
+            SoftwareUpdate.CheckUpdateViaAppcast(same);
 
-            Assert.Equal("5.2.1", centurion.RemoteVersion);
-            Assert.True(centurion.IsNeededtoUpdate);
-        }
-
-        [Fact]
-        public void TheFeedsOwnVersionIsUpToDate()
-        {
-            var centurion = new Software { SoftwareName = "Centurion", LocalVersion = "5.2.1" };
-
-            SoftwareUpdate.CheckUpdateViaAppcast(centurion);
-
-            Assert.Equal("5.2.1", centurion.RemoteVersion);
-            Assert.False(centurion.IsNeededtoUpdate);
+            Assert.Equal("5.2.1", older.RemoteVersion);
+            Assert.True(older.IsNeededtoUpdate);
+            Assert.Equal("5.2.1", same.RemoteVersion);
+            Assert.False(same.IsNeededtoUpdate);
         }
 
         [Fact]
