@@ -77,9 +77,9 @@ namespace Launcherv1
         {
             files = new string[1];
             if(_software.SoftwareName == "Centurion")
-                files[0] = @"http://updates.example/data/Vendor%20Centurion%20Installer.exe";
+                files[0] = @"https://updates.example/data/Vendor%20Centurion%20Installer.exe";
             else
-                files[0] = @"http://updates.example/data/Vendor%20DirectLink%20Installer.exe";
+                files[0] = @"https://updates.example/data/Vendor%20DirectLink%20Installer.exe";
         }
 
         private void ThreadAssignFile()
@@ -138,6 +138,7 @@ namespace Launcherv1
             var resp = (HttpWebResponse)req.GetResponse();
 
             long filesize = resp.ContentLength;
+            resp.Close();
 
             var httpWebRequest = (HttpWebRequest)HttpWebRequest.Create(url);
             httpWebRequest.Method = "GET";
@@ -155,12 +156,12 @@ namespace Launcherv1
 
             long bytesread = 0;
 
-            Directory.SetCurrentDirectory(tempPath);
-
             if (!Directory.Exists(path.ToString()))
             {
                 Directory.CreateDirectory(path.ToString());
             }
+
+            Directory.SetCurrentDirectory(tempPath);
 
             using (WebClient client = new WebClient())
             {
@@ -169,7 +170,7 @@ namespace Launcherv1
                     using (Stream target = new FileStream(tempPath + _software.SoftwareName+".exe", FileMode.Create, FileAccess.Write, FileShare.None))
                         {
                             int read = int.MaxValue;
-                            byte[] buffer = new byte[filesize];
+                            byte[] buffer = new byte[81920];
 
                             double ProgressPercentage;
                             int progressPercentage;
@@ -180,13 +181,15 @@ namespace Launcherv1
                                 {
                                     target.Write(buffer, 0, read);
                                     bytesread += read;
-                                    ProgressPercentage = (double)bytesread / buffer.Length;
+                                    ProgressPercentage = (double)bytesread / filesize;
 
-                                    total = (double)buffer.Length;
+                                    total = (double)filesize;
 
                                     progressPercentage = (int)(ProgressPercentage * 100);
 
-                                    downloadworker.ReportProgress(progressPercentage);
+                                    // With no Content-Length the size is -1, and no percentage is known.
+                                    if (filesize > 0)
+                                        downloadworker.ReportProgress(progressPercentage);
                                 }
 
                                 target.Close();
@@ -194,6 +197,7 @@ namespace Launcherv1
                              catch (Exception ex)
                              {
                                 Console.Write(ex);
+                                throw;
                              }
                         }
 
@@ -208,6 +212,13 @@ namespace Launcherv1
 
         private void downloadworker_Completed(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                // The caller starts this file once the window closes; a failed download leaves none.
+                File.Delete(Path.GetTempPath() + _software.SoftwareName + ".exe");
+                this.Dispatcher.Invoke(SetMessageDelegate, "Download failed.", txbProgress);
+                return;
+            }
             this.Dispatcher.Invoke(SetMessageDelegate, "Downloaded ", txbProgress);
             this.Dispatcher.Invoke(SetMessageDelegate, "Finalizing..", txbProgress);
             this.Dispatcher.Invoke(UpdateSoftwareInfoDel);

@@ -18,7 +18,7 @@ namespace Launcherv1
         Thread loadingThread;
         Software _software;
         BackgroundWorker downloadworker = new BackgroundWorker();
-        private const string URL_FORMAT = "http://updates.example/data/TeamViewerQS.exe";
+        private const string URL_FORMAT = "https://updates.example/data/TeamViewerQS.exe";
         
         /*delegate functions*/
         private delegate void setMessageDelegate(string txt);
@@ -154,6 +154,7 @@ namespace Launcherv1
                 var resp = (HttpWebResponse)req.GetResponse();
 
                 long filesize = resp.ContentLength;
+                resp.Close();
 
                 var httpWebRequest = (HttpWebRequest)HttpWebRequest.Create(url);
                 httpWebRequest.Method = "GET";
@@ -172,14 +173,13 @@ namespace Launcherv1
 
                 long bytesread = 0;
 
-                Directory.SetCurrentDirectory(tempPath);
-
-
                 if (!Directory.Exists(path.ToString()))
                 {
                     Directory.CreateDirectory(path.ToString());
 
                 }
+
+                Directory.SetCurrentDirectory(tempPath);
 
                 using (WebClient client = new WebClient())
                 {
@@ -188,25 +188,37 @@ namespace Launcherv1
                         using (Stream target = new FileStream(tempPath + "TR Live Remote.exe", FileMode.Create, FileAccess.Write, FileShare.None))
                         {
                             int read = int.MaxValue;
-                            byte[] buffer = new byte[filesize];
+                            byte[] buffer = new byte[81920];
 
                             double ProgressPercentage;
                             int progressPercentage;
 
-                            while ((read = source.Read(buffer, 0, buffer.Length)) > 0)
+                            try
                             {
-                                target.Write(buffer, 0, read);
-                                bytesread += read;
-                                ProgressPercentage = (double)bytesread / buffer.Length;
+                                while ((read = source.Read(buffer, 0, buffer.Length)) > 0)
+                                {
+                                    target.Write(buffer, 0, read);
+                                    bytesread += read;
+                                    ProgressPercentage = (double)bytesread / filesize;
 
-                                _total = (double) buffer.Length;
+                                    _total = (double) filesize;
 
-                                progressPercentage = (int)(ProgressPercentage * 100);
+                                    progressPercentage = (int)(ProgressPercentage * 100);
 
-                                downloadworker.ReportProgress(progressPercentage);
+                                    // With no Content-Length the size is -1, and no percentage is known.
+                                    if (filesize > 0)
+                                        downloadworker.ReportProgress(progressPercentage);
+                                }
+
+                                target.Close();
                             }
-
-                            target.Close();
+                            catch
+                            {
+                                // Left behind, a partial file would be run by the next remote support request.
+                                target.Close();
+                                File.Delete(tempPath + "TR Live Remote.exe");
+                                throw;
+                            }
                         }
 
                         source.Close();
@@ -220,6 +232,7 @@ namespace Launcherv1
             catch (WebException ex)
             {
                 Console.Write(ex.Message);
+                throw;
             }
 
 
@@ -227,6 +240,11 @@ namespace Launcherv1
 
         public void downloadworker_Completed(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                showMessage("Download failed.");
+                return;
+            }
             MainWindow.TR_Launcher.RunEXE(_software.TeamviewerFullPathwithName);
             EndMainThread();
         }
