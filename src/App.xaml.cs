@@ -41,9 +41,9 @@ namespace Launcherv1
             // Bring window to foreground
             if (Current.MainWindow.WindowState == WindowState.Minimized)
             {
-                // A second launch while the window is minimized restores it and records the tray
-                // flag as true.
-                Launcherv1.Classes.Launcher.SetProgramIsInsideTheTray("true");
+                // A second launch while the window is minimized restores it, so the program is no
+                // longer in the tray.
+                Launcherv1.Classes.Launcher.SetProgramIsInsideTheTray("false");
                 Current.MainWindow.WindowState = WindowState.Normal;
             }
 

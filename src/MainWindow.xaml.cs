@@ -294,9 +294,9 @@ namespace Launcherv1
             // The viewbox scales the fixed 800x600 layout. For example, a 1080-pixel-high screen
             // gives a height of 810.
             viewbox.Height = System.Windows.SystemParameters.PrimaryScreenHeight * .75;
-            // The version is read from Launcherv1.exe in the current working directory. Started
-            // from another directory, the lookup points at a different path.
-            System.Diagnostics.FileVersionInfo launcherVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.IO.Directory.GetCurrentDirectory() + "\\Launcherv1.exe");
+            // The version is read from Launcherv1.exe in the launcher's own folder, whatever the
+            // working directory.
+            System.Diagnostics.FileVersionInfo launcherVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(AppDomain.CurrentDomain.BaseDirectory + "Launcherv1.exe");
             string appcast = Launcherv1.Classes.AppCast.ReadAppCastVersion("launcher");
             string current = launcherVersionInfo.ProductVersion;
             lblLauncherVersion.Content = current;
@@ -610,6 +610,7 @@ namespace Launcherv1
         /// </summary>
         public void setDelegateChangeSilentUpdate()
         {
+            setDelegates();
             this.setUpdateButtonLabelTextDel = SetButtonlabelMessage;
             this.setLaunchButtonTextIndividuallyDel = setLaunchButtonTextIndividuallyMeth;
             this.refreshAdsDel = refreshWebBroswer;

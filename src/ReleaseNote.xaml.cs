@@ -25,11 +25,10 @@ namespace Launcherv1
     public partial class ReleaseNote : Window
     {
         /// <summary>
-        /// The flag is static, so it is shared by every ReleaseNote window and each new window's
-        /// constructor resets it.
+        /// Each window keeps its own product name and first-run flag.
         /// </summary>
-        private static String _softwarename;
-        private static Int32 _flagFirstRun;
+        private String _softwarename;
+        private Int32 _flagFirstRun;
 
         public ReleaseNote(String s, Int32 i)
         {
@@ -74,7 +73,7 @@ namespace Launcherv1
         /// ignoring l. Every later call, including combo selections, goes through the translation
         /// proxy with l as the target language.
         /// </summary>
-        private static String setURL(String l)
+        private String setURL(String l)
         {
             String siglasProducto = "";
             String pageURL = "";

@@ -416,6 +416,7 @@ namespace Launcherv1.Classes
                    }
 
                }
+               file.Close();
            }
           
 
@@ -525,13 +526,14 @@ namespace Launcherv1.Classes
         {
             try
             {
-                StreamWriter sw = new System.IO.StreamWriter(@Path.GetTempPath() + "flag-" + name + ".txt");
+                using (StreamWriter sw = new System.IO.StreamWriter(@Path.GetTempPath() + "flag-" + name + ".txt"))
+                {
+                    //write a line of text
+                    sw.WriteLine(filesToUpdate);
 
-                //write a line of text
-                sw.WriteLine(filesToUpdate);
-
-                //close the file
-                sw.Close();
+                    //close the file
+                    sw.Close();
+                }
             }
             catch
             {
@@ -545,13 +547,14 @@ namespace Launcherv1.Classes
             try
             {
 
-                StreamWriter sw = new System.IO.StreamWriter ( @file );
+                using (StreamWriter sw = new System.IO.StreamWriter ( @file ))
+                {
+                    //write a line of text
+                    sw.WriteLine( info );
 
-                //write a line of text
-                sw.WriteLine( info );
-
-                //close the file
-                sw.Close( );
+                    //close the file
+                    sw.Close( );
+                }
             }
             catch
             {
@@ -599,6 +602,7 @@ namespace Launcherv1.Classes
                     files.Add( line );
                 }
             }
+            file.Close();
 
             
 
@@ -627,6 +631,7 @@ namespace Launcherv1.Classes
                    link = line;
                }
            }
+           file.Close();
 
            return link;
        }
@@ -732,7 +737,7 @@ namespace Launcherv1.Classes
 
            process.StartInfo.FileName = "cmd.exe";
 
-           process.StartInfo.Arguments = "/user:Administrator cmd /K \"taskkill /im teamviewer.exe /f /t\"";
+           process.StartInfo.Arguments = "/C taskkill /im teamviewer.exe /f /t";
        
        try
            {
@@ -915,7 +920,7 @@ namespace Launcherv1.Classes
         public Boolean isNumbersOnly(string num)
         {
 
-            Regex rg = new Regex(@"(\d+)", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            Regex rg = new Regex(@"^(\d+)$", RegexOptions.Singleline | RegexOptions.IgnoreCase);
             return rg.IsMatch(num);
         }
 
@@ -1321,16 +1326,16 @@ namespace Launcherv1.Classes
         //for tab conrtoller 
         public System.Windows.Media.Imaging.BitmapImage getTabBackgroundImage(int index,string part)
         {
-           
-            if (TabCenturion.Index == index)
+            Tab tab = TabCenturion.Index == index ? TabCenturion : TabDirectLink.Index == index ? TabDirectLink : TabTuneBuilder;
+            if (tab.Index == index)
             {
                 if ( part == "front" )
                 {
-                    return new System.Windows.Media.Imaging.BitmapImage( TabCenturion.UrlFront );
+                    return new System.Windows.Media.Imaging.BitmapImage( tab.UrlFront );
                 }
                 else
                 {
-                    return new System.Windows.Media.Imaging.BitmapImage( TabCenturion.UrlBack );
+                    return new System.Windows.Media.Imaging.BitmapImage( tab.UrlBack );
                 }
       
             }
@@ -1359,11 +1364,12 @@ namespace Launcherv1.Classes
             //CHECK FIRST THE REGISTRY IF THE RIGHT FOLDER EXIST
             string keyName = @"SOFTWARE\JalnoRel\Launcher";//the name of key you have created before
 
-            RegistryKey MyReg = Registry.CurrentUser.OpenSubKey(keyName,true);
-
-           if( MyReg != null && MyReg.GetValue("LoginInfo")!= null ){
+            using (RegistryKey MyReg = Registry.CurrentUser.OpenSubKey(keyName,true))
+            {
+                if( MyReg != null && MyReg.GetValue("LoginInfo")!= null ){
                     return true;
-           }
+                }
+            }
 
             return false;
         }
@@ -1372,11 +1378,12 @@ namespace Launcherv1.Classes
            //CHECK FIRST THE REGISTRY IF THE RIGHT FOLDER EXIST
             string keyName = @"SOFTWARE\JalnoRel\Launcher";//the name of key you have created before
 
-            RegistryKey MyReg = Registry.CurrentUser.OpenSubKey(keyName,true);
-
-            if (MyReg != null && MyReg.GetValue("LoginInfo") != null)
+            using (RegistryKey MyReg = Registry.CurrentUser.OpenSubKey(keyName,true))
             {
-                return MyReg.GetValue("LoginInfo").ToString();
+                if (MyReg != null && MyReg.GetValue("LoginInfo") != null)
+                {
+                    return MyReg.GetValue("LoginInfo").ToString();
+                }
             }
 
             return "";

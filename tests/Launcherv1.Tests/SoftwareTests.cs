@@ -61,8 +61,19 @@ namespace Launcherv1.Tests
             Assert.Null(launcher.Centurion.LocalVersion);
         }
 
+        [Fact]
+        public void AFlagFileThatWasReadCanBeWrittenAgain()
+        {
+            string flag = Path.GetTempPath() + "flag-Centurion.txt";
+            File.WriteAllText(flag, "a.dll\n\nb.dll\n");
+
+            Assert.Equal(new[] { "a.dll", "b.dll" }, launcher.ReadFlagFile(new Software { SoftwareName = "Centurion" }));
+            File.WriteAllText(flag, "");
+        }
+
         public void Dispose()
         {
+            File.Delete(Path.GetTempPath() + "flag-Centurion.txt");
             File.Delete(Path.GetTempPath() + "centurion.exe_loc.txt");
             File.Delete(Path.GetTempPath() + "DirectLink.exe_loc.txt");
             if (Directory.Exists(parent))
