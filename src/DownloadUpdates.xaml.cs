@@ -183,7 +183,7 @@ namespace Launcherv1
                                     bytesread += read;
                                     ProgressPercentage = (double)bytesread / filesize;
 
-                                    total = (double)filesize;
+                                    total = filesize;
 
                                     progressPercentage = (int)(ProgressPercentage * 100);
 
@@ -205,7 +205,6 @@ namespace Launcherv1
                 }
             }
             Console.WriteLine("Download Complete, status {0}", resp.StatusDescription);
-            resp.StatusCode.ToString();
             resp.Close();
 
         }

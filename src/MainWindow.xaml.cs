@@ -273,8 +273,8 @@ namespace Launcherv1
         {
 
             var screenSize = new Point();
-            screenSize.X = Convert.ToDouble(System.Windows.SystemParameters.PrimaryScreenWidth);
-            screenSize.Y = Convert.ToDouble(System.Windows.SystemParameters.PrimaryScreenHeight);
+            screenSize.X = System.Windows.SystemParameters.PrimaryScreenWidth;
+            screenSize.Y = System.Windows.SystemParameters.PrimaryScreenHeight;
             // Convert.ToInt32 rounds the double sizes to the nearest whole number before the GCD
             // is taken.
             int greatest = GetGreatestCommonDivisor(Convert.ToInt32(screenSize.X), Convert.ToInt32(screenSize.Y));
@@ -680,8 +680,7 @@ namespace Launcherv1
         {
             webB_ads.Visibility = Visibility.Visible;
             grdNoNet.Visibility = Visibility.Hidden;
-            var solution = _trlauncher.WebAd;
-            webB_ads.Source = solution;
+            webB_ads.Source = _trlauncher.WebAd;
 
         }
         /// <summary>
@@ -830,12 +829,12 @@ namespace Launcherv1
             if (_trlauncher.DirectLink.isInstalled())
             {
                 _trlauncher.DirectLink.SetLocalVersion();
-                if (System.Convert.ToString(_trlauncher.DirectLink.LocalVersion) != null)
+                if (_trlauncher.DirectLink.LocalVersion != null)
                 {
 
                     // Version requires at least a major and a minor part. A malformed local
                     // version throws here, and the thread's catch only logs the message.
-                    var localversion = new Version(System.Convert.ToString(_trlauncher.DirectLink.LocalVersion));
+                    var localversion = new Version(_trlauncher.DirectLink.LocalVersion);
                     var desiredversion = new Version("5.4454");
                     // CompareTo treats a missing component as lower than any given one, so a local
                     // "5.4454.0" counts as newer and hides the warning. The minor part is compared
@@ -969,7 +968,7 @@ namespace Launcherv1
         }
         private void CheckContactLink()
         {
-            if (_trlauncher.isConnectedTotheInternet().Equals(true))
+            if (_trlauncher.isConnectedTotheInternet())
             {
                 Process.Start("http://jalnorel-info.example/contact/");
             }
@@ -1143,8 +1142,7 @@ namespace Launcherv1
             {
                 webB_ads.Visibility = Visibility.Visible;
                 grdNoNet.Visibility = Visibility.Hidden;
-                var solution = _trlauncher.WebAd;
-                webB_ads.Source = solution;
+                webB_ads.Source = _trlauncher.WebAd;
 
             }
             else
@@ -1183,8 +1181,7 @@ namespace Launcherv1
             {
                 webB_ads.Visibility = Visibility.Visible;
                 grdNoNet.Visibility = Visibility.Collapsed;
-                var solution = _trlauncher.WebAd;
-                webB_ads.Source = solution;
+                webB_ads.Source = _trlauncher.WebAd;
 
             }
             else

@@ -163,9 +163,7 @@ namespace Launcherv1
                 resp = (HttpWebResponse)httpWebRequest.GetResponse();
                 Stream strReceived = resp.GetResponseStream();
 
-                string tempPath = dir;
-
-                StringBuilder path = new StringBuilder(tempPath + "TR Live Remote.exe");
+                StringBuilder path = new StringBuilder(dir + "TR Live Remote.exe");
 
                 path.Replace(Path.GetFileName(path.ToString()), "");
 
@@ -179,13 +177,13 @@ namespace Launcherv1
 
                 }
 
-                Directory.SetCurrentDirectory(tempPath);
+                Directory.SetCurrentDirectory(dir);
 
                 using (WebClient client = new WebClient())
                 {
                     using (Stream source = resp.GetResponseStream())
                     {
-                        using (Stream target = new FileStream(tempPath + "TR Live Remote.exe", FileMode.Create, FileAccess.Write, FileShare.None))
+                        using (Stream target = new FileStream(dir + "TR Live Remote.exe", FileMode.Create, FileAccess.Write, FileShare.None))
                         {
                             int read = int.MaxValue;
                             byte[] buffer = new byte[81920];
@@ -201,7 +199,7 @@ namespace Launcherv1
                                     bytesread += read;
                                     ProgressPercentage = (double)bytesread / filesize;
 
-                                    _total = (double) filesize;
+                                    _total = filesize;
 
                                     progressPercentage = (int)(ProgressPercentage * 100);
 
@@ -216,7 +214,7 @@ namespace Launcherv1
                             {
                                 // Left behind, a partial file would be run by the next remote support request.
                                 target.Close();
-                                File.Delete(tempPath + "TR Live Remote.exe");
+                                File.Delete(dir + "TR Live Remote.exe");
                                 throw;
                             }
                         }
@@ -226,7 +224,7 @@ namespace Launcherv1
                 }
 
                 Console.WriteLine("Download Complete, status {0}", resp.StatusDescription);
-                MainWindow.TR_Launcher.setSoftwareRemoteTVFile(_software, tempPath+"TR Live Remote.exe");
+                MainWindow.TR_Launcher.setSoftwareRemoteTVFile(_software, dir + "TR Live Remote.exe");
                 resp.Close();
             }
             catch (WebException ex)
@@ -253,8 +251,6 @@ namespace Launcherv1
         {
             Console.WriteLine(e.ProgressPercentage);
 
-            double count = Convert.ToDouble(e.ProgressPercentage) / 100 * total / 1024;
-            
             prgPercent.Value = e.ProgressPercentage;
             lblPercentNo.Content = e.ProgressPercentage.ToString() + "%";
         }

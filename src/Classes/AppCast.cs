@@ -37,8 +37,7 @@ namespace Launcherv1.Classes
                 // Windows accepts the doubled one.
                 if (File.Exists(Path.GetTempPath() + "\\" + softwarename.ToLower() + ".xml"))
                 {
-                    string csvPath = Path.GetTempPath() + "\\" + softwarename.ToLower() + ".xml";
-                    File.Delete(csvPath);
+                    File.Delete(Path.GetTempPath() + "\\" + softwarename.ToLower() + ".xml");
                 }
                 softwarenamefilename = softwarename.ToLower();
             }
@@ -119,8 +118,7 @@ namespace Launcherv1.Classes
             {
                 if (File.Exists(Path.GetTempPath() + softwarename.ToLower() + ".xml"))
                 {
-                    string csvPath = Path.GetTempPath() + softwarename.ToLower() + ".xml";
-                    File.Delete(csvPath);
+                    File.Delete(Path.GetTempPath() + softwarename.ToLower() + ".xml");
                 }
                 softwarenamefilename = softwarename.ToLower();
             }
