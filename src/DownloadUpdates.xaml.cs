@@ -172,7 +172,7 @@ namespace Launcherv1
                             int read = int.MaxValue;
                             byte[] buffer = new byte[81920];
 
-                            double ProgressPercentage;
+                            double progressFraction;
                             int progressPercentage;
 
                             try
@@ -181,11 +181,11 @@ namespace Launcherv1
                                 {
                                     target.Write(buffer, 0, read);
                                     bytesread += read;
-                                    ProgressPercentage = (double)bytesread / filesize;
+                                    progressFraction = (double)bytesread / filesize;
 
                                     total = filesize;
 
-                                    progressPercentage = (int)(ProgressPercentage * 100);
+                                    progressPercentage = (int)(progressFraction * 100);
 
                                     // With no Content-Length the size is -1, and no percentage is known.
                                     if (filesize > 0)

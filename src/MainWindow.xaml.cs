@@ -34,8 +34,8 @@ namespace Launcherv1
         private int dlMsgProcessed = 0;
         private static bool _isloadedcomplete = false;
 
-        private int count = 0;
-        private int count_silent = 0;
+        private int tabRefreshGate = 0;
+        private int silentCheckGate = 0;
         private static int globalIndex = 0;
         public static System.Text.StringBuilder ImageFolder;
         private Thread loadingUpdatesThread;
@@ -55,7 +55,7 @@ namespace Launcherv1
         private delegate void setCheckerUpdateMessageDelegate(string message);
         private delegate void setDownloadAreaDelegate();
 
-        private delegate void setUpdateButtonLabelText(string s,TextBlock txb,Button txbox, bool toEnable, string result);
+        private delegate void setUpdateButtonLabelText(string s,TextBlock txb,Button button, bool toEnable, string result);
         private setUpdateButtonLabelText setUpdateButtonLabelTextDel;
 
         private delegate void setGridVisibility(Visibility v);
@@ -65,7 +65,7 @@ namespace Launcherv1
         private setButtonVisibility setButtonVisibilityDel;
 
         private delegate void setLaunchButtonText(int index);
-        private delegate void setLaunchButtonTextIndividually(string text, Button txbox, bool isenabled);
+        private delegate void setLaunchButtonTextIndividually(string text, Button button, bool isenabled);
         private setLaunchButtonTextIndividually setLaunchButtonTextIndividuallyDel;
 
         private delegate void setWarningTextFile(TextBlock txbox, string softwarename);
@@ -156,16 +156,16 @@ namespace Launcherv1
         /// </summary>
         private void btnLaunch_Click(object sender, RoutedEventArgs e)
         {
-            string problemdebug = "";
+            string appcastVersion = "";
             if (_trlauncher.isConnectedTotheInternet())
             {
-                problemdebug = AppCast.ReadAppCastVersion(_trlauncher.Centurion.SoftwareName);
-                _trlauncher.Centurion.RemoteVersion = problemdebug;
-                Console.WriteLine("Appcast version is " + problemdebug);
+                appcastVersion = AppCast.ReadAppCastVersion(_trlauncher.Centurion.SoftwareName);
+                _trlauncher.Centurion.RemoteVersion = appcastVersion;
+                Console.WriteLine("Appcast version is " + appcastVersion);
                 if(_trlauncher.Centurion.LocalVersion != null)
                 {
-                    if (_trlauncher.isNeededToUpdate(problemdebug, _trlauncher.Centurion.LocalVersion))
-                        System.Windows.MessageBox.Show("Centuion is out of date! Your version is " + _trlauncher.Centurion.LocalVersion + ". The latest version is " + problemdebug,
+                    if (_trlauncher.isNeededToUpdate(appcastVersion, _trlauncher.Centurion.LocalVersion))
+                        System.Windows.MessageBox.Show("Centuion is out of date! Your version is " + _trlauncher.Centurion.LocalVersion + ". The latest version is " + appcastVersion,
                             "JalnoRel - Centurion Version", MessageBoxButton.OK);
                     _trlauncher.SetLaunchButtonLink(sender, _trlauncher.Centurion);
                     _trlauncher.SetTextToUpdateButtons(txbUpdate, _trlauncher.Centurion);
@@ -185,7 +185,7 @@ namespace Launcherv1
             }
             else
             {
-                System.Windows.MessageBox.Show("Updates cannot be checked becuase no connection is detected." + problemdebug, "JalnoRel - Centurion Version", MessageBoxButton.OK);
+                System.Windows.MessageBox.Show("Updates cannot be checked becuase no connection is detected." + appcastVersion, "JalnoRel - Centurion Version", MessageBoxButton.OK);
                 _trlauncher.SetLaunchButtonLink(sender, _trlauncher.Centurion);
                 _trlauncher.SetTextToUpdateButtons(txbUpdate, _trlauncher.Centurion);
 
@@ -208,17 +208,17 @@ namespace Launcherv1
         /// </summary>
         private void btnLaunchDL_Click(object sender, RoutedEventArgs e)
         {
-            string problemdebug = "";
+            string appcastVersion = "";
             if (_trlauncher.isConnectedTotheInternet())
             {
                 if(_trlauncher.DirectLink.LocalVersion != null)
                 {
-                problemdebug = AppCast.ReadAppCastVersion(_trlauncher.DirectLink.SoftwareName);
-                _trlauncher.DirectLink.RemoteVersion = problemdebug;
-                Console.WriteLine("Appcast version is " + problemdebug);
-                if (_trlauncher.isNeededToUpdate(problemdebug, _trlauncher.DirectLink.LocalVersion))
+                appcastVersion = AppCast.ReadAppCastVersion(_trlauncher.DirectLink.SoftwareName);
+                _trlauncher.DirectLink.RemoteVersion = appcastVersion;
+                Console.WriteLine("Appcast version is " + appcastVersion);
+                if (_trlauncher.isNeededToUpdate(appcastVersion, _trlauncher.DirectLink.LocalVersion))
                 {
-                    System.Windows.MessageBox.Show("DirectLink is out of date! Your version is " + _trlauncher.DirectLink.LocalVersion + ". The latest version is " + problemdebug,
+                    System.Windows.MessageBox.Show("DirectLink is out of date! Your version is " + _trlauncher.DirectLink.LocalVersion + ". The latest version is " + appcastVersion,
                         "JalnoRel - DirectLink Version", MessageBoxButton.OK);
                     _trlauncher.SetLaunchButtonLink(sender, _trlauncher.DirectLink);
                     _trlauncher.SetTextToUpdateButtons(txbUpdateDL, _trlauncher.DirectLink);
@@ -538,9 +538,9 @@ namespace Launcherv1
 
             // Only one worker runs through this gate at a time: the flag flips from 0 to 1
             // atomically, and a call made while it is 1 is dropped, not queued.
-            // SetUpThreadforSilentUpdateIndie shares the same count field, so the two kinds of
-            // worker also exclude each other.
-            if (Interlocked.CompareExchange(ref this.count, 1, 0) == 0)
+            // SetUpThreadforSilentUpdateIndie shares the same tabRefreshGate field, so the two
+            // kinds of worker also exclude each other.
+            if (Interlocked.CompareExchange(ref this.tabRefreshGate, 1, 0) == 0)
             {
 
 
@@ -567,7 +567,7 @@ namespace Launcherv1
                         // Resetting in finally reopens the gate even when the worker throws, since
                         // the empty catch swallows the exception. Without this reset no later tab
                         // refresh could start.
-                        this.count = 0;
+                        this.tabRefreshGate = 0;
 
 
                     }
@@ -688,7 +688,7 @@ namespace Launcherv1
         /// software's versions. With any other result, text is shown as given and toEnable sets the
         /// button. Both evaluate branches leave the button disabled.
         /// </summary>
-        void SetButtonlabelMessage(string text, TextBlock txb, Button txbox, bool toEnable, string result)
+        void SetButtonlabelMessage(string text, TextBlock txb, Button button, bool toEnable, string result)
         {
             
             #region evaluate
@@ -707,12 +707,12 @@ namespace Launcherv1
                 if (evaluateResult(text))
                 {
                     txb.Text = Launcherv1.Classes.Messages.setMessage_NeedstoUpdate(_soft.SoftwareName, _soft.LocalVersion, _soft.RemoteVersion);
-                    txbox.IsEnabled = false;
+                    button.IsEnabled = false;
                 }
                 else
                 {
                     txb.Text = Launcherv1.Classes.Messages.setMessage_Updated(_soft.SoftwareName, _soft.LocalVersion, _soft.RemoteVersion);
-                    txbox.IsEnabled = false;
+                    button.IsEnabled = false;
                 }
             }
             #endregion
@@ -720,18 +720,18 @@ namespace Launcherv1
             else
             {
                 txb.Text = text;
-                txbox.IsEnabled = toEnable;
+                button.IsEnabled = toEnable;
             }
             #endregion
 
 
 
         }
-        void setLaunchButtonTextIndividuallyMeth(string text, Button txbox, bool isenabled)
+        void setLaunchButtonTextIndividuallyMeth(string text, Button button, bool isenabled)
         {
 
 
-                txbox.IsEnabled = isenabled;
+                button.IsEnabled = isenabled;
             
 
         }
@@ -768,9 +768,9 @@ namespace Launcherv1
             setDelegateChangeSilentUpdate();
 
 
-            // This uses its own counter, count_silent, so the startup check does not block tab
+            // This uses its own gate, silentCheckGate, so the startup check does not block tab
             // refreshes and tab refreshes do not block it.
-            if (Interlocked.CompareExchange(ref this.count_silent, 1, 0) == 0)
+            if (Interlocked.CompareExchange(ref this.silentCheckGate, 1, 0) == 0)
             {
 
 
@@ -791,7 +791,7 @@ namespace Launcherv1
                     {
                         // Reset in finally so a later call can start another check even after an
                         // exception.
-                        this.count_silent = 0;
+                        this.silentCheckGate = 0;
                     }
 
                 });
@@ -888,7 +888,7 @@ namespace Launcherv1
         {
             setDelegateChangeSilentUpdate();
 
-            if (Interlocked.CompareExchange(ref count, 1, 0) == 0)
+            if (Interlocked.CompareExchange(ref tabRefreshGate, 1, 0) == 0)
             {
 
 
@@ -907,7 +907,7 @@ namespace Launcherv1
                     }
                     finally
                     {
-                        count = 0;
+                        tabRefreshGate = 0;
                     }
 
                 });
@@ -1128,8 +1128,8 @@ namespace Launcherv1
         }
         private void btnChat_Click(object sender, RoutedEventArgs e)
         {
-            Chatbox chafBoxWindow = new Chatbox();
-            chafBoxWindow.Show();
+            Chatbox chatBoxWindow = new Chatbox();
+            chatBoxWindow.Show();
         }
 
         /// <summary>

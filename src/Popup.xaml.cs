@@ -18,7 +18,7 @@ namespace Launcherv1
         Thread loadingThread;
         Software _software;
         BackgroundWorker downloadworker = new BackgroundWorker();
-        private const string URL_FORMAT = "https://updates.example/data/TeamViewerQS.exe";
+        private const string REMOTE_SUPPORT_URL = "https://updates.example/data/TeamViewerQS.exe";
         
         /*delegate functions*/
         private delegate void setMessageDelegate(string txt);
@@ -67,8 +67,8 @@ namespace Launcherv1
                     Thread.Sleep(200);
                     MainWindow.TR_Launcher.TerminateTVEXE();
                 }
-                /*Copy remote teamviewer file in local directory*/
-                MainWindow.TR_Launcher.GetTVFileOfPerSoftware(_software);
+                /*Run the remote support file kept for this software*/
+                MainWindow.TR_Launcher.RunTVFileOfSoftware(_software);
                 Thread.Sleep(500);
                 /*Close the Updates window*/
                 EndMainThread();
@@ -135,7 +135,7 @@ namespace Launcherv1
         {
             try
             {
-                Uri url = new Uri(URL_FORMAT);
+                Uri url = new Uri(REMOTE_SUPPORT_URL);
                 string dir;
                 if (_software.RootDirectoryofSoftware == "" || _software.RootDirectoryofSoftware == null)
                 {
@@ -188,7 +188,7 @@ namespace Launcherv1
                             int read = int.MaxValue;
                             byte[] buffer = new byte[81920];
 
-                            double ProgressPercentage;
+                            double progressFraction;
                             int progressPercentage;
 
                             try
@@ -197,11 +197,11 @@ namespace Launcherv1
                                 {
                                     target.Write(buffer, 0, read);
                                     bytesread += read;
-                                    ProgressPercentage = (double)bytesread / filesize;
+                                    progressFraction = (double)bytesread / filesize;
 
                                     _total = filesize;
 
-                                    progressPercentage = (int)(ProgressPercentage * 100);
+                                    progressPercentage = (int)(progressFraction * 100);
 
                                     // With no Content-Length the size is -1, and no percentage is known.
                                     if (filesize > 0)

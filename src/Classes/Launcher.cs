@@ -185,7 +185,7 @@ namespace Launcherv1.Classes
         //Determine target by string value
         public Software DetermineTargetSofware(Software SoftwareToCheck)
         {
-            Software firstBool = new Software();
+            Software targetSoftware = new Software();
 
             if (((this.TargetName == SoftwareToCheck.SoftwareName) || (SoftwareToCheck.SoftwareName == "a")))
             {
@@ -196,7 +196,7 @@ namespace Launcherv1.Classes
           
             }
 
-            return firstBool;
+            return targetSoftware;
 
         }
 
@@ -291,7 +291,7 @@ namespace Launcherv1.Classes
         //then you must cast the list into an array or creating a string container.
         
        
-        string [,] dummycontainer =  null;
+        string [,] sizesAndPaths =  null;
 
         //Loop over the immediate files in the directory:
             try
@@ -352,23 +352,23 @@ namespace Launcherv1.Classes
 
             //BUILD THE STRING
 
-             dummycontainer = new string[ listsize.Count , 2];
+             sizesAndPaths = new string[ listsize.Count , 2];
 
              for ( int h = 0; h <= listpath.Count - 1; h++ )
               {
 
-                  dummycontainer[ h,1 ] = listpath[ h ];
+                  sizesAndPaths[ h,1 ] = listpath[ h ];
               }
 
             for ( int i = 0; i <= listsize.Count - 1; i++ )
             {
                 if ( listsize[ i ] != null )
                 {
-                    dummycontainer[ i,0 ] = listsize[ i ];
+                    sizesAndPaths[ i,0 ] = listsize[ i ];
                 }
             }
 
-       return dummycontainer;
+       return sizesAndPaths;
 
    }
 
@@ -652,7 +652,7 @@ namespace Launcherv1.Classes
        }
 
 
-       public void GetTVFileOfPerSoftware( Software s)
+       public void RunTVFileOfSoftware( Software s)
        {
 
            Process process = new Process();
