@@ -22,6 +22,14 @@ namespace Launcherv1.Classes
         public static string AppCastAddress = ConfigurationManager.AppSettings["AppCastAddress"];
 
         /// <summary>
+        /// A product's feed: AppCastAddress plus appcast_&lt;lowercased name&gt;.xml.
+        /// </summary>
+        public static string FeedUrl(string softwarename)
+        {
+            return AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml";
+        }
+
+        /// <summary>
         /// Returns the sparkle:version of the first enclosure, or null. A null name throws in both
         /// the cleanup and the download step; each is logged, and the read then looks for a file
         /// named only ".xml".
@@ -52,7 +60,7 @@ namespace Launcherv1.Classes
                 {
                     Console.WriteLine(Path.GetTempPath() + softwarenamefilename + ".xml");
                     wc.Headers.Add("User-Agent", "Mozilla/4.0 (compatible; MSIE 8.0)");
-                    wc.DownloadFileAsync(new Uri(AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml"), Path.GetTempPath() + softwarenamefilename + ".xml");
+                    wc.DownloadFileAsync(new Uri(FeedUrl(softwarename)), Path.GetTempPath() + softwarenamefilename + ".xml");
                     wc.DownloadFileCompleted += Wc_DownloadFileCompleted;
                     wc.DownloadProgressChanged += Wc_DownloadProgressChanged;
                     // Spins on the calling thread until the download ends, whether it succeeded or
@@ -131,7 +139,7 @@ namespace Launcherv1.Classes
             {
                 try
                 {
-                    wc.DownloadFile(AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml", Path.GetTempPath() + "\\" + softwarenamefilename + ".xml");
+                    wc.DownloadFile(FeedUrl(softwarename), Path.GetTempPath() + "\\" + softwarenamefilename + ".xml");
                 }
                 catch
                 {
@@ -168,14 +176,14 @@ namespace Launcherv1.Classes
         public static void RunUpdater(string softwarename)
         {
             var updater = new WinSparkle();
-            updater.SetAppCastUrl(AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml");
+            updater.SetAppCastUrl(FeedUrl(softwarename));
             updater.CheckUpdateWithoutUi();
             updater.Init();
         }
 
         private static string ReadAppCastVersionDirectly(string softwarename)
         {
-            XmlTextReader reader = new XmlTextReader(AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml");
+            XmlTextReader reader = new XmlTextReader(FeedUrl(softwarename));
             reader.DtdProcessing = DtdProcessing.Ignore;
             while (reader.Read())
             {

@@ -24,7 +24,7 @@ namespace Launcherv1.Classes
 
         public static void CheckUpdateViaAppcastwithoutUI(string softwarename)
         {
-            _updater.SetAppCastUrl(AppCast.AppCastAddress + "appcast_" + softwarename.ToLower() + ".xml");
+            _updater.SetAppCastUrl(AppCast.FeedUrl(softwarename));
             _updater.CheckUpdateWithoutUi();
             _updater.Init();
         }
